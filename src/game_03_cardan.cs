@@ -1,0 +1,43 @@
+using UnityEngine;
+using Spine;
+
+public class Game_03_CardAn : ChAn
+{
+	public Game_03_Obj Obj;
+
+	/// <summary>
+	/// Spine Complete handlers are only ever added here, so every Open or Close leaves one more
+	/// handler on the state.
+	/// </summary>
+	[ContextMenu("open")]
+	public void Open()
+	{
+		Ch("A", false, 1f);
+		Obj.Coll.enabled = false;
+		// Shows the card face only after the flip animation named "A" finishes.
+		An.state.Complete += (Spine.AnimationState state, int trackIndex, int loopCount) => {
+			Ch (Obj.A);
+		};
+	}
+	
+	[ContextMenu("close")]
+	public void Close()
+	{
+		// The closing animation's name is the face name prefixed with "_".
+		Ch("_" + Obj.A, false, 1f);
+		An.state.Complete += (Spine.AnimationState state, int trackIndex, int loopCount) => {
+			_Close();
+		};
+	}
+
+	/// <summary>
+	/// The collider comes back only after the "_A" animation ends, so the card cannot be pressed
+	/// while it is closing.
+	/// </summary>
+	private void _Close(){
+		Ch ("_A");
+		An.state.Complete += (Spine.AnimationState state, int trackIndex, int loopCount) => {
+			Obj.Coll.enabled = true;
+		};
+	}
+}
