@@ -106,7 +106,7 @@ public class Lobby : MonoBehaviour {
         isRetryingConnection = false;
         usingConnectionAction = null;
 
-        if (status == Poster.Status.Succeed)
+        if (status == Poster.Status.Success)
         {
             // Earned keys are cleared only after the server confirms; after a failure they stay
             // and are sent again on retry.
@@ -148,7 +148,7 @@ public class Lobby : MonoBehaviour {
         isRetryingConnection = false;
         usingConnectionAction = null;
 
-        if (status == Poster.Status.Succeed)
+        if (status == Poster.Status.Success)
         {
             chestNumText.text = chestCount.ToString();
             keyNumText.text = keyCount.ToString();
@@ -192,7 +192,7 @@ public class Lobby : MonoBehaviour {
         isRetryingConnection = false;
         usingConnectionAction = null;
 
-        if (status == Poster.Status.Succeed)
+        if (status == Poster.Status.Success)
         {
             BringInMenu(param);
         }

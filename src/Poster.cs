@@ -18,6 +18,9 @@ public class Poster : MonoBehaviour
     public bool AESEncrypt = true;
     public bool AESDecrypt = true;
 
+    // Scheme and host of the game's server; the scene may point it elsewhere.
+    public string serverAddress = "https://api.chestgame.example";
+
     private static string API_URL_INQUIRECHESTANDKEY = "https://api.chestgame.example/api/unity/inquireChestAndKey";
     private static string API_URL_ADDCHESTKEYS = "https://api.chestgame.example/api/unity/addChestKeys";
     private static string API_URL_GAMEPARAM = "https://api.chestgame.example/api/unity/UnityGameParame";
@@ -32,6 +35,9 @@ public class Poster : MonoBehaviour
     void Awake()
     {
         instance = this;
+        API_URL_INQUIRECHESTANDKEY = serverAddress + "/api/unity/inquireChestAndKey";
+        API_URL_ADDCHESTKEYS = serverAddress + "/api/unity/addChestKeys";
+        API_URL_GAMEPARAM = serverAddress + "/api/unity/UnityGameParame";
         API_PLATFORM = PostStruct.Platform.Android;
     }
 

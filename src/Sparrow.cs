@@ -15,6 +15,8 @@ public class Sparrow : MonoBehaviour
 
     void Start()
     {
+        // An app launched by the native app carries its message in the launch intent.
+        AndroidTryCheckOutIntent();
     }
 
     void OnNewIntent()

@@ -1,0 +1,7 @@
+namespace Assets.Game_08
+{
+}
+
+namespace Assets.Game_10
+{
+}

@@ -1,0 +1,53 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in has one world: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A fresh world per test, the game's server started once, and the app started through Master.</summary>
+public abstract class HostTest : IDisposable
+{
+    protected static readonly ChestServer Server = ChestServer.Start(0, AppContext.BaseDirectory);
+    protected int allowedErrors;
+
+    protected HostTest()
+    {
+        Host.Reset();
+        Poster.SetAccessToken(string.Empty);
+        UnityEngine.Random.InitState(7);
+        Scenes.Server = Server.Address;
+        Scenes.Register();
+    }
+
+    public virtual void Dispose() { Assert.Equal(allowedErrors, Host.ErrorCount); }
+
+    protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+    /// <summary>Starts the app; with a token, as the native app launches it with an "open" message.</summary>
+    protected Master Boot(string token = null)
+    {
+        if (token != null) Host.IntentExtras["scorpio"] = Scenes.NativeMessage("open", token);
+        Host.Load("Start");
+        Host.Step();
+        return Find<Master>();
+    }
+
+    /// <summary>Starts the app, then switches to the scene through Master as the lobby does, until its director is ready.</summary>
+    protected void Play(string scene, string token = null)
+    {
+        Master master = Boot();
+        if (token != null) Poster.SetAccessToken(token);
+        Host.Run(0.1f);
+        master.StartSwitchScene(scene);
+        Host.RunUntil(() => Host.SceneName == scene);
+        Host.Run(0.1f);
+    }
+
+    protected Lobby LobbyIn()
+    {
+        Lobby lobby = null;
+        Assert.True(Host.RunUntil(() => (lobby = Find<Lobby>()) != null && (lobby.bodyAnimator.GetBool("BringIn") || lobby.connectionErrorDialog.activeSelf)));
+        return lobby;
+    }
+}
