@@ -24,11 +24,12 @@ public abstract class HostTest : IDisposable
 
     protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
-    /// <summary>Starts the app; with a token, as the native app launches it with an "open" message.</summary>
-    protected Master Boot(string token = null)
+    /// <summary>Starts the app; with a token, as the native app launches it with an "open" message; earned: keys already in Vault.</summary>
+    protected Master Boot(string token = null, int earned = 0)
     {
         if (token != null) Host.IntentExtras["scorpio"] = Scenes.NativeMessage("open", token);
         Host.Load("Start");
+        Vault.AddEarnedKey(earned);
         Host.Step();
         return Find<Master>();
     }
@@ -48,6 +49,7 @@ public abstract class HostTest : IDisposable
     {
         Lobby lobby = null;
         Assert.True(Host.RunUntil(() => (lobby = Find<Lobby>()) != null && (lobby.bodyAnimator.GetBool("BringIn") || lobby.connectionErrorDialog.activeSelf)));
+        Host.Run(0.1f);
         return lobby;
     }
 }

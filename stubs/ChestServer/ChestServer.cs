@@ -52,11 +52,11 @@ public class ChestServer
 
     public void Stop() { listener.Close(); }
 
-    /// <summary>An account's field (chests, opened, keys), for the host to read.</summary>
-    public int Account(string token, string field) { lock (data) return (int)FindAccount(token)[field]; }
+    /// <summary>A figure of data.json by its path ("accounts[0].keys", "gameParams.GameParkour"), for the host.</summary>
+    public int Get(string path) { lock (data) return (int)data.SelectToken(path); }
 
-    /// <summary>Sets a game parameter, as the server's operator would.</summary>
-    public void SetGameParam(string game, int value) { lock (data) data["gameParams"][game] = value; }
+    /// <summary>Sets a figure, as the server's operator would.</summary>
+    public void Set(string path, int value) { lock (data) ((JValue)data.SelectToken(path)).Value = value; }
 
     void Serve()
     {
