@@ -41,7 +41,7 @@ public static class Scenes
     /// <summary>Fills what the inspector would for a game: dialogs, labels, audio sources and clips left empty.</summary>
     public static T Fill<T>(T b) where T : Component
     {
-        foreach (FieldInfo f in b.GetType().GetFields())
+        foreach (FieldInfo f in b.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
         {
             object v = f.GetValue(b);
             if (v != null && !(v is System.Array a && a.Length == 0)) continue;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +23,46 @@ public abstract class HostTest : IDisposable
     }
 
     public virtual void Dispose() { Assert.Equal(allowedErrors, Host.ErrorCount); }
+
+    protected static IEnumerable<T> All<T>() { return Host.all.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray(); }
+
+    static GameObject prefabs;
+
+    /// <summary>An object kept under the scene's inactive prefab root: it gets no messages, its copies do.</summary>
+    protected static GameObject Prefab(string name)
+    {
+        if (!prefabs) prefabs = Scenes.Obj("Prefabs", null, false);
+        return Scenes.Obj(name, prefabs.transform);
+    }
+
+    protected static GetNumberIm Number(string name, Component parent)
+    {
+        GetNumberIm n = Scenes.Obj<GetNumberIm>(name, parent);
+        n.Add<UIGrid>();
+        n.N = Prefab("Digit");
+        n.N.AddComponent<UISprite>();
+        return n;
+    }
+
+    protected static SpNumber SpNumberPrefab()
+    {
+        SpNumber n = Prefab("SpNumber").AddComponent<SpNumber>();
+        n.Number = Prefab("Digit");
+        n.Number.AddComponent<UISprite>();
+        n.InOf = Scenes.Obj("Grid", n);
+        n.InOf.AddComponent<UIGrid>();
+        n.Tws = new UITweener[] { n.Add<TweenPosition>() };
+        n.Tws[0].enabled = false;
+        return n;
+    }
+
+    /// <summary>The host's physics: a trigger or collision message with the other object's collider.</summary>
+    protected static void Touch(Component target, Component other, string message = "OnTriggerEnter2D")
+    {
+        target.SendMessage(message, other.GetComponent<Collider2D>());
+    }
+
+    protected static void Press(Component button, bool state) { button.SendMessage("OnPress", state); }
 
     protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 

@@ -44,7 +44,8 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            transform = AddComponent<Transform>();
+            transform = new Transform { m_go = this };
+            comps.Add(transform);
             Host.all.Add(this);
         }
 
