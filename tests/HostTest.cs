@@ -44,6 +44,9 @@ public abstract class HostTest : IDisposable
         return n;
     }
 
+    /// <summary>The digits a number bar shows.</summary>
+    protected static string Shown(GetNumberIm n) { return string.Concat(n.AllN.Select(d => d.GetComponent<UISprite>().spriteName)); }
+
     protected static SpNumber SpNumberPrefab()
     {
         SpNumber n = Prefab("SpNumber").AddComponent<SpNumber>();

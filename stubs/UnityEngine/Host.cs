@@ -67,11 +67,11 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live) if (!mb.started && Runs(mb)) { mb.started = true; Call(mb, "Start"); }
             foreach (MonoBehaviour mb in live) if (mb.started && Runs(mb)) Call(mb, "Update");
             foreach (Coroutine c in coroutines.ToArray()) if (coroutines.Contains(c) && c.Ready()) Resume(c);
-            foreach (Pending p in invokes.Where(p => p.due <= Time.time).ToArray())
+            foreach (Pending p in invokes.Where(Due).ToArray())
                 if (invokes.Remove(p) && p.mb) Call(p.mb, p.method);
             foreach (Func<bool> u in updaters.ToArray()) if (!u()) updaters.Remove(u);
             foreach (MonoBehaviour mb in Live()) if (mb.started && Runs(mb)) Call(mb, "OnGUI");
-            foreach (Pending p in destroys.Where(p => p.due <= Time.time).ToArray()) { destroys.Remove(p); Kill(p.obj); }
+            foreach (Pending p in destroys.Where(Due).ToArray()) { destroys.Remove(p); Kill(p.obj); }
             Input.EndFrame();
         }
 
@@ -79,7 +79,7 @@ namespace UnityEngine
         public static void Run(float seconds, float dt = 1 / 60f)
         {
             float end = Time.time + seconds;
-            for (int n = (int)(seconds / dt * 4) + 4; Time.time < end - 1e-4f && n > 0; n--) Step(dt);
+            for (int n = (int)(seconds / dt * 4) + 4; !Reached(end) && n > 0; n--) Step(dt);
         }
 
         /// <summary>Runs frames until the condition holds or the real-time limit passes; true if it holds.</summary>
@@ -94,6 +94,10 @@ namespace UnityEngine
             }
             return true;
         }
+
+        /// <summary>Time has reached t, give or take float rounding.</summary>
+        internal static bool Reached(float t) { return Time.time >= t - 1e-5f; }
+        static bool Due(Pending p) { return Reached(p.due); }
 
         static List<MonoBehaviour> Live() { return all.ToArray().SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToList(); }
         static bool Runs(MonoBehaviour mb) { return mb.awoken && !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy; }
@@ -330,7 +334,7 @@ namespace UnityEngine
         {
             if (wait is Coroutine c) return c.done;
             if (wait is WWW www) return www.isDone;
-            if (wait is WaitForSeconds) return Host.Frame > frame && Time.time >= until - 1e-5f;
+            if (wait is WaitForSeconds) return Host.Frame > frame && Host.Reached(until);
             return Host.Frame > frame;
         }
     }
