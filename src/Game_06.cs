@@ -32,6 +32,7 @@ public class Game_06 : MonoBehaviour
     public GameObject loseDialog;
 
     private bool gameFinished;
+    private float remainedTime;
     public GameObject exitMenu;
 
     private bool isTokenFreeMode;
@@ -84,6 +85,7 @@ public class Game_06 : MonoBehaviour
     public void Initialize( bool tokenFreeMode )
     {
         isTokenFreeMode = tokenFreeMode;
+        remainedTime = Mod.Time;
 
         UI.Table.UI.Boll.Open();
     }
@@ -96,6 +98,17 @@ public class Game_06 : MonoBehaviour
             // Moves the player's mallet to the pointer: screen point to world, scaled by XYScale,
             // shifted up 100, then clamped to its bounds.
             TP1.transform.localPosition = TP1.GetPeopleXY( UI.Cam.ScreenToWorldPoint( Input.mousePosition ) * UI.Table.XYScale + Vector3.up * 100);
+
+            // The match clock counts Mod.Time down in scaled time from Initialize; at zero the scores
+            // decide.
+            if ( remainedTime > 0 )
+            {
+                remainedTime = Mathf.Max( remainedTime - Time.deltaTime, 0 );
+                UI.TimeBar.MinuteBar.StartN( (int)remainedTime / 60 );
+                UI.TimeBar.SecondBar.StartN( (int)remainedTime % 60 );
+                if ( remainedTime == 0 )
+                    ShowResult();
+            }
         }
     }
 
