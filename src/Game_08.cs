@@ -125,7 +125,11 @@ public class Game_08 : MonoBehaviour
         if ( OpenLoad )
             UI.AllObj.SpObj();
         else
+        {
             UI.AllObj.SpObj( UI.AllObj.StartText );
+            // A new game also drops the chests chosen in the menu.
+            StartCoroutine( SpStartChest() );
+        }
 
         // Delayed so the initial objects spawn before the key.
         Invoke( "SpwanKey", 0.5f );
@@ -176,6 +180,8 @@ public class Game_08 : MonoBehaviour
     }
     public void OnExitMenuExitPress()
     {
+        // The layout is saved so that the menu can continue this game.
+        PlayerPrefs.SetString( "play", UI.AllObj.GetText() );
         if ( onEndGame != null )
             onEndGame();
     }
