@@ -8,7 +8,7 @@ public class BirdHuntTests : HostTest
 {
     public BirdHuntTests() { Host.Scenes["Go_05"] = Build; }
 
-    static void Build()
+    internal static void Build()
     {
         Game_05 game = Fill(Obj<Game_05>("Game_05"));
         game.Mod = game.Add<Game_05_Mod>();
@@ -22,9 +22,14 @@ public class BirdHuntTests : HostTest
         game.UI = ui;
         Game_05_TimeLoop clock = Obj<Game_05_TimeLoop>("Clock", game);
         clock.TheEvent.AddListener(clock.Event);
+        game.BirdDice = Birds(game.Mod);
+        Obj<Game_05_SceneDirector>("Director").game05 = game;
+    }
 
+    internal static mDiceGameObject Birds(Game_05_Mod mod)
+    {
         Game_05_0bj bird = Prefab("Bird").AddComponent<Game_05_0bj>();
-        bird.Mod = game.Mod;
+        bird.Mod = mod;
         bird.FlyNumber = Prefab("FlyNumber");
         Game_05_FlyNumber fly = Obj<Game_05_FlyNumber>("Number", bird.FlyNumber.transform);
         fly.Add<UIGrid>();
@@ -43,10 +48,10 @@ public class BirdHuntTests : HostTest
         bird.Dice.AllT = new[] { Prefab("Look") };
         bird.Dice.mAllInt = new[] { 1 };
         bird.TuEvent.AddListener(bird.ToTuch);
-        game.BirdDice = game.Add<mDiceGameObject>();
-        game.BirdDice.AllT = new[] { bird.gameObject };
-        game.BirdDice.mAllInt = new[] { 1 };
-        Obj<Game_05_SceneDirector>("Director").game05 = game;
+        mDiceGameObject dice = mod.Add<mDiceGameObject>();
+        dice.AllT = new[] { bird.gameObject };
+        dice.mAllInt = new[] { 1 };
+        return dice;
     }
 
     static Game_05_0bj Bird()
