@@ -92,7 +92,12 @@ public abstract class UITweener : MonoBehaviour
         OnUpdate(factor);
     }
 
-    public void Toggle() { Play(direction < 0); }
+    /// <summary>Back from where it is, or forward from its beginning.</summary>
+    public void Toggle()
+    {
+        direction = factor > 0 ? -direction : 1;
+        enabled = true;
+    }
 }
 
 public class TweenPosition : UITweener
