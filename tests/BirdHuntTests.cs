@@ -71,8 +71,7 @@ public class BirdHuntTests : HostTest
         for (int i = 0; i < 3; i++) Tap(Bird().Coll);
 
         Assert.Equal(3, game.Score);
-        Assert.True(game.winDialog.activeSelf);
-        Assert.Equal(int.Parse(game.WinDialogKeyNumLabel.text), Vault.EarnedKey());
+        AssertPaidAndBack(game);
     }
 
     [Fact]

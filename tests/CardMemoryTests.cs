@@ -19,9 +19,8 @@ public class CardMemoryTests : HostTest
         Assert.False(game.winDialog.activeSelf);
         Host.Run(1.1f);
 
-        Assert.True(game.winDialog.activeSelf);
-        Assert.Equal(int.Parse(game.WinDialogKeyNumLabel.text), Vault.EarnedKey());
         Assert.All(game.AllObj, c => Assert.True(c == null));
+        AssertPaidAndBack(game);
     }
 
     [Fact]

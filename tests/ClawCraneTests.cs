@@ -93,12 +93,7 @@ public class ClawCraneTests : HostTest
         Host.Run(0.5f);
 
         Assert.Equal(5, game.Score);
-        Assert.True(game.winDialog.activeSelf);
-        int keys = int.Parse(game.WinDialogKeyNumLabel.text);
-        Assert.InRange(keys, 1, 5);
-        Assert.Equal(keys, Vault.EarnedKey());
-        game.OnWinDialogConfirmButton();
-        Assert.True(Host.RunUntil(() => Host.SceneName == "Lobby"));
+        AssertPaidAndBack(game);
     }
 
     [Fact]

@@ -114,12 +114,8 @@ public class CoinPusherTests : HostTest
         Host.Run(0.5f);
 
         FallOff(Spawned<Game_08_Key>().Single());
-        Assert.True(game.winDialog.activeSelf);
-        Assert.Equal("1", game.WinDialogKeyNumLabel.text);
-        Assert.Equal(1, Vault.EarnedKey());
         Assert.False(game.coinSpwanButton.activeSelf);
-        game.OnWinDialogConfirmButton();
-        Assert.True(Host.RunUntil(() => Host.SceneName == "Lobby"));
+        AssertPaidAndBack(game, 1, 1);
     }
 
     [Fact]

@@ -90,6 +90,18 @@ public abstract class HostTest : IDisposable
         Host.Run(0.1f);
     }
 
+    /// <summary>The win dialog shows the keys paid into Vault, and its confirm goes back to the lobby.</summary>
+    protected static void AssertPaidAndBack(MonoBehaviour game, int min = 1, int max = 5)
+    {
+        Type t = game.GetType();
+        Assert.True(((GameObject)t.GetField("winDialog").GetValue(game)).activeSelf);
+        int keys = int.Parse(((UILabel)t.GetField("WinDialogKeyNumLabel").GetValue(game)).text);
+        Assert.InRange(keys, min, max);
+        Assert.Equal(keys, Vault.EarnedKey());
+        t.GetMethod("OnWinDialogConfirmButton").Invoke(game, null);
+        Assert.True(Host.RunUntil(() => Host.SceneName == "Lobby"));
+    }
+
     protected Lobby LobbyIn()
     {
         Lobby lobby = null;

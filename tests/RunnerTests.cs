@@ -73,8 +73,7 @@ public class RunnerTests : HostTest
         }
         Assert.Equal(30, game.Score);
         Assert.Equal("30", Shown(game.UI.ScoreBar));
-        Assert.True(game.winDialog.activeSelf);
-        Assert.Equal(int.Parse(game.WinDialogKeyNumLabel.text), Vault.EarnedKey());
+        AssertPaidAndBack(game);
     }
 
     [Fact]

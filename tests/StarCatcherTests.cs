@@ -55,12 +55,7 @@ public class StarCatcherTests : HostTest
 
         Assert.Equal(3, game.score.Now);
         Assert.Contains(All<SpNumber>(), n => n.Nob == game.Mod.Score);
-        Assert.True(game.winDialog.activeSelf);
-        int keys = int.Parse(game.WinDialogKeyNumLabel.text);
-        Assert.InRange(keys, 1, 5);
-        Assert.Equal(keys, Vault.EarnedKey());
-        game.OnWinDialogConfirmButton();
-        Assert.True(Host.RunUntil(() => Host.SceneName == "Lobby"));
+        AssertPaidAndBack(game);
     }
 
     [Fact]

@@ -77,9 +77,8 @@ public class TableHockeyTests : HostTest
         Assert.Contains(puck.transform.localPosition.y, new[] { -200f });
         Goal(game, 0);
 
-        Assert.True(game.winDialog.activeSelf);
         Assert.False(puck.gameObject.activeSelf);
-        Assert.Equal(int.Parse(game.WinDialogKeyNumLabel.text), Vault.EarnedKey());
+        AssertPaidAndBack(game);
     }
 
     [Fact]
