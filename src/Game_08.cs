@@ -149,7 +149,8 @@ public class Game_08 : MonoBehaviour
         if ( gameFinished )
             return;
 
-        if ( onPlayerGotKeys != null )
+        // As in the other games, free mode pays no keys.
+        if ( onPlayerGotKeys != null && !isTokenFreeMode )
         {
             onPlayerGotKeys( 1 );
         }

@@ -134,8 +134,9 @@ public class CoinPusherTests : HostTest
 
         Host.Run(10f);
         FallOff(Spawned<Game_08_Coin>()[0]);
-        FallOff(Spawned<Game_08_Star>().Length > 0 ? Spawned<Game_08_Star>()[0] : Spawned<Game_08_Ticket>()[0]);
+        FallOff(Spawned<Game_08_Ticket>()[0]);
         Assert.Equal(1, game.AllScore[0].Score);
+        Assert.Equal(1, game.AllScore[2].Score);
         Assert.Equal(1, game.NowCoins);
         Host.Run(10f);
         Assert.False(game.loseDialog.activeSelf);
@@ -168,6 +169,11 @@ public class CoinPusherTests : HostTest
         for (int i = 0; i < 3; i++) coin.CoinDom();
         Assert.Equal(2, game.InvisibleWallLV);
         Assert.Equal(2, game.UI.InvisibleWall.N);
+
+        Host.Run(0.5f);
+        FallOff(Spawned<Game_08_Key>().Single());
+        Assert.True(game.winDialogTokenFree.activeSelf);
+        Assert.Equal(0, Vault.EarnedKey());
     }
 
     [Fact]

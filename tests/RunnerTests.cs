@@ -81,6 +81,7 @@ public class RunnerTests : HostTest
     {
         Play("Go_04");
         Game_04 game = Find<Game_04>();
+        game.Mod.AmountObj = 6;
         Press(game.UI.DButton, true);
         Input.mousePosition = new Vector3(-250, 0, 0);
         Host.Step();
@@ -106,6 +107,9 @@ public class RunnerTests : HostTest
         Assert.Equal(0, game.Score);
         Host.Run(1.05f);
         Assert.Equal(1, Time.timeScale);
+        Assert.All(All<Game_04_ObjMove>(), m => Assert.Contains(m.Tws.to.x, game.UI.PlayerXs));
+        Host.Run(1f);
+        Assert.Equal(6, Game_04_Obj.Amount);
     }
 
     [Fact]
@@ -113,6 +117,7 @@ public class RunnerTests : HostTest
     {
         Play("Go_04", "player-one");
         Game_04 game = Find<Game_04>();
+        game.Mod.AmountObj = 1000;
         Host.Run(1f);
         Assert.Equal((game.Mod.Time - 1).ToString(), Shown(game.UI.TimeBar));
         Host.Run(game.Mod.Time);

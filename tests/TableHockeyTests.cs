@@ -145,5 +145,9 @@ public class TableHockeyTests : HostTest
         Vector2 v = table.UI.Boll.GetComponent<Rigidbody2D>().velocity;
         Assert.Equal(2000, v.x, 1);
         Assert.Equal(0, v.y, 1);
+        game.OnOutButt();
+        game.OnExitMenuExitPress();
+        Assert.True(Host.RunUntil(() => Host.SceneName == "Lobby"));
+        Assert.Equal(1, Time.timeScale);
     }
 }

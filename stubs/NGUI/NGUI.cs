@@ -55,13 +55,13 @@ public abstract class UITweener : MonoBehaviour
     public float duration = 1, delay;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     float factor, direction = 1, startTime;
-    bool started;
+    bool begun;
 
     public float amountPerDelta { get { return direction / (duration > 0 ? duration : 1e-6f); } }
 
     void Update()
     {
-        if (!started) { started = true; startTime = Time.time + delay; }
+        if (!begun) { begun = true; startTime = Time.time + delay; }
         if (Time.time < startTime) return;
         factor = Mathf.Clamp01(factor + amountPerDelta * Time.deltaTime);
         OnUpdate(factor);
@@ -87,7 +87,7 @@ public abstract class UITweener : MonoBehaviour
 
     public void ResetToBeginning()
     {
-        started = false;
+        begun = false;
         factor = direction < 0 ? 1 : 0;
         OnUpdate(factor);
     }

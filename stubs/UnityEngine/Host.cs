@@ -270,7 +270,7 @@ namespace UnityEngine
             if (fields.TryGetValue(type, out r)) return r;
             List<FieldInfo> list = new List<FieldInfo>();
             for (Type t = type; t != null && !engineBases.Contains(t); t = t.BaseType)
-                list.AddRange(t.GetFields(Declared).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly));
+                list.AddRange(t.GetFields(Declared).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly));
             return fields[type] = list.ToArray();
         }
 
@@ -295,7 +295,7 @@ namespace UnityEngine
                 result = list;
                 return true;
             }
-            if (!type.IsValueType && !type.IsSerializable) return false;
+            if (!type.IsValueType && !type.IsDefined(typeof(SerializableAttribute), false)) return false;
             result = type.IsValueType ? value : Activator.CreateInstance(type, true);
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
