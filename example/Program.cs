@@ -59,7 +59,9 @@ public static class Program
             && (lobby.bodyAnimator.GetBool("BringIn") || lobby.connectionErrorDialog.activeSelf));
         if (lobby == null || !lobby.bodyAnimator.GetBool("BringIn"))
         {
-            System.Console.WriteLine("The lobby shows its connection error: is the server running at " + Scenes.Server + "?");
+            System.Console.WriteLine(lobby != null && lobby.connectionErrorDialog.activeSelf
+                ? "The lobby shows its connection error: is the server running at " + Scenes.Server + "?"
+                : "No menu: the server did not accept the token");
             return false;
         }
         System.Console.WriteLine(Master.HasAccessToken() ? "Lobby (token mode)" : "Lobby (token-free mode)");
