@@ -74,7 +74,7 @@ public class TableHockeyTests : HostTest
         Assert.Equal("1", Shown(game.UI.P1ScoreBar));
         Game_06_Boll puck = game.UI.Table.UI.Boll;
         Assert.True(puck.gameObject.activeSelf);
-        Assert.Contains(puck.transform.localPosition.y, new[] { -200f });
+        Assert.Equal(-200, puck.transform.localPosition.y);
         Goal(game, 0);
 
         Assert.False(puck.gameObject.activeSelf);
