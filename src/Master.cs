@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -28,6 +27,7 @@ public class Master : MonoBehaviour
         Sparrow.onOpen = OnReceiveAccessToken;
         Sparrow.onReceiveAccessToken = OnReceiveAccessToken;
         Sparrow.onUpdateChestKeyDisplay = UpdateChestKeyDisplay;
+        SceneManager.sceneLoaded += OnSceneLoaded;
     }
 
     void Start()
@@ -49,7 +49,10 @@ public class Master : MonoBehaviour
 
     public void StartSwitchScene(string sceneName)
     {
-        StartCoroutine(SwitchScene(sceneName));
+        if (m_director != null) m_director.CleanUpScene();
+        m_director = null;
+
+        SceneManager.LoadScene(sceneName);
     }
 
     public void StartSwitchScene(string sceneName, ScreenOrientation orientation)
@@ -58,16 +61,11 @@ public class Master : MonoBehaviour
         StartSwitchScene(sceneName);
     }
 
-    IEnumerator SwitchScene(string sceneName)
+    // Whoever loaded the scene, its director (a menu has none) starts here, after the scene's Awake.
+    void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (m_director != null) m_director.CleanUpScene();
-        m_director = null;
-
-        SceneManager.LoadScene(sceneName);
-
-        yield return null;
-
         SceneDirector director = FindObjectOfType<SceneDirector>();
+        if (director == null) return;
         director.onReady = () => { m_director = director; };
         director.StartCoroutine(director.InitialSceneAsync(this));
     }

@@ -292,8 +292,10 @@ public class CoinPusherTests : HostTest
         Assert.True(mn.Butts[0].gameObject.activeSelf);
         mn.Butts[0].SendMessage("OnClick");
         Assert.True(Game_08.OpenLoad);
-        Play("Go_08");
+        Host.Step();
         Assert.Equal(before, Spawned<Game_08_Obj>().Select(o => o.name + o.transform.position + o.transform.rotation));
         Assert.Empty(Spawned<game_08_Chest>());
+        Host.Run(0.5f);
+        Assert.Single(Spawned<Game_08_Key>());
     }
 }

@@ -129,9 +129,16 @@ public class MenuTests : HostTest
         Assert.Equal(38, game.countdown.NowTime);
         Assert.Equal("45", Shown(panels.ScoreBar));
         Assert.Equal("4", Shown(panels.ScorePBar));
+        table = "Game_03.csv";
         Press(panels.AllObjs[1].transform, false);
         Host.Step();
         Assert.Equal("Mn_03", Host.SceneName);
+
+        GameObject start = Host.all.Single(g => g.name == "Start");
+        Assert.True(Host.RunUntil(() => start.activeSelf));
+        Press(start.transform, false);
+        Host.Step();
+        Assert.Equal(4, Find<Game_03>().AllObj.Select(c => c.A).Distinct().Count(a => a != null));
     }
 
     [Fact]

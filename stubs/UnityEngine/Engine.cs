@@ -189,6 +189,7 @@ namespace UnityEngine
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     public class UnityEvent
     {
@@ -213,13 +214,18 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public string name; }
+    public struct Scene { }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {
+        /// <summary>Raised by Host.Load once the scene is built and awake, before its Start.</summary>
+        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
         /// <summary>As in Unity, the scene is swapped at the start of the next frame.</summary>
         public static void LoadScene(string sceneName) { Host.RequestLoad(sceneName); }
-        public static Scene GetActiveScene() { return new Scene { name = Host.SceneName }; }
+        internal static void Loaded() { if (sceneLoaded != null) sceneLoaded(new Scene(), LoadSceneMode.Single); }
+        internal static void Reset() { sceneLoaded = null; }
     }
 }
 

@@ -40,7 +40,7 @@ namespace UnityEngine
             Scenes.Clear(); Sounds.Clear(); IntentExtras.Clear(); InstalledPackages.Clear(); SentIntents.Clear();
             pendingScene = null; SceneName = string.Empty; Frame = ErrorCount = 0; QuitRequested = false; Raycast = null;
             Time.time = Time.deltaTime = 0; Time.timeScale = 1;
-            Input.Reset(); PlayerPrefs.DeleteAll();
+            Input.Reset(); PlayerPrefs.DeleteAll(); SceneManagement.SceneManager.Reset();
         }
 
         /// <summary>Builds a scene now, as LoadScene does at the start of the next frame.</summary>
@@ -53,6 +53,7 @@ namespace UnityEngine
             building = true;
             try { build(); } finally { building = false; }
             foreach (GameObject g in all.Where(g => g.transform.parent == null).ToArray()) AwakeTree(g);
+            SceneManagement.SceneManager.Loaded();
         }
 
         internal static void RequestLoad(string scene) { pendingScene = scene; }
