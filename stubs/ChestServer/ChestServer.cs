@@ -101,7 +101,7 @@ public class ChestServer
         else if (path == "/api/unity/inquireChestAndKey")
         {
             int total = (int)account["chests"], opened = (int)account["opened"];
-            reply = new { code = "200", data = new { total, legalized = total, notLegalized = 0, opened, notOpened = total - opened, chest_key = (int)account["keys"] } };
+            reply = new { code = "200", data = new { total, opened, chest_key = (int)account["keys"] } };
         }
         else if (path == "/api/unity/addChestKeys")
         {

@@ -19,7 +19,6 @@ namespace Spine.Unity
     public class SkeletonAnimation : MonoBehaviour
     {
         public const float StandInLength = 0.5f;
-        public SkeletonDataAsset skeletonDataAsset;
         public string AnimationName = string.Empty;
         public bool loop;
         public float timeScale = 1;

@@ -10,15 +10,15 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, A, C, Escape, LeftArrow, RightArrow, UpArrow, DownArrow, Space }
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum KeyCode { C, Escape }
+    public enum ScreenOrientation { Portrait, LandscapeLeft }
 
     public static class Input
     {
         static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
         public static Vector3 mousePosition;
 
-        static string Name(KeyCode k) { return k.ToString().Replace("Arrow", string.Empty).ToLowerInvariant(); }
+        static string Name(KeyCode k) { return k.ToString().ToLowerInvariant(); }
 
         /// <summary>Host: press or release a key ("a", "left", "escape") or a mouse button ("mouse0").</summary>
         public static void Set(string key, bool pressed)
@@ -33,7 +33,6 @@ namespace UnityEngine
         public static bool GetKey(string k) { return held.Contains(k); }
         public static bool GetKeyDown(string k) { return down.Contains(k); }
         public static bool GetKeyUp(string k) { return up.Contains(k); }
-        public static bool GetKey(KeyCode k) { return GetKey(Name(k)); }
         public static bool GetKeyDown(KeyCode k) { return GetKeyDown(Name(k)); }
         public static bool GetKeyUp(KeyCode k) { return GetKeyUp(Name(k)); }
         public static bool GetMouseButton(int b) { return GetKey("mouse" + b); }
@@ -68,7 +67,6 @@ namespace UnityEngine
         static readonly Dictionary<string, string> values = new Dictionary<string, string>();
         public static string GetString(string key, string defaultValue = "") { string v; return values.TryGetValue(key, out v) ? v : defaultValue; }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static void Save() { }
         public static void DeleteAll() { values.Clear(); }
     }
 
@@ -109,8 +107,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider;
-        public Collision(Collider collider) { this.collider = collider; }
-        public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
     }
 
@@ -195,7 +191,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
         public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
 
         /// <summary>Instantiate's copy: listeners on objects inside the copied hierarchy are rebound to their copies.</summary>

@@ -40,7 +40,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -103,7 +102,6 @@ namespace UnityEngine
         public override string name { get { return m_go.name; } set { m_go.name = value; } }
         public T GetComponent<T>() { return m_go.GetComponent<T>(); }
         public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
         public void SendMessage(string methodName, object value = null) { m_go.SendMessage(methodName, value); }
     }
 
@@ -124,7 +122,6 @@ namespace UnityEngine
         public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
         public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Pending { mb = this, method = methodName, due = Time.time + time }); }
         public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.mb == this && i.method == methodName); }
-        public void CancelInvoke() { Host.invokes.RemoveAll(i => i.mb == this); }
     }
 
     public class Transform : Component
