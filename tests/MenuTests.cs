@@ -136,8 +136,8 @@ public class MenuTests : HostTest
 
         GameObject start = Host.all.Single(g => g.name == "Start");
         Assert.True(Host.RunUntil(() => start.activeSelf));
-        Press(start.transform, false);
-        Host.Step();
+        Host.Sounds.Clear();
+        PressAndRelease("Go_03");
         Assert.Equal(4, Find<Game_03>().AllObj.Select(c => c.A).Distinct().Count(a => a != null));
     }
 
