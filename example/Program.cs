@@ -60,8 +60,8 @@ public static class Program
         if (lobby == null || !lobby.bodyAnimator.GetBool("BringIn"))
         {
             System.Console.WriteLine(lobby != null && lobby.connectionErrorDialog.activeSelf
-                ? "The lobby shows its connection error: is the server running at " + Scenes.Server + "?"
-                : "No menu: the server did not accept the token");
+                ? "The lobby shows its connection error: the server at " + Scenes.Server + " is not running or refused the token"
+                : "No menu: the lobby did not load");
             return false;
         }
         System.Console.WriteLine(Master.HasAccessToken() ? "Lobby (token mode)" : "Lobby (token-free mode)");

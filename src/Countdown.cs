@@ -37,7 +37,7 @@ public class Countdown : MonoBehaviour
         }
         while (true)
         {
-            yield return new WaitForSeconds(Spacing*Time.timeScale);
+            yield return new WaitForSeconds(Spacing);
             NowTime = Mathf.Max(0, NowTime - Spacing);
             if (Del != null)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// Loads round settings from the online table. Each row's first cell maps to one Mod field.
@@ -18,13 +19,13 @@ public class Game_01_GetGoogleTab : GetGoogleTab
     {
         yield return StartCoroutine(GetTable());
 
-        // float.Parse depends on the current culture and throws on a malformed cell. In that case
-        // the start button is never shown.
-        Mod.Speed = float.Parse(mDate[0][0]);
+        // The cells are read with a dot before the decimals, whatever the device's locale; a
+        // malformed cell throws, and then the start button is never shown.
+        Mod.Speed = float.Parse(mDate[0][0], CultureInfo.InvariantCulture);
 
-        Mod.SpTime = float.Parse(mDate[1][0]);
+        Mod.SpTime = float.Parse(mDate[1][0], CultureInfo.InvariantCulture);
 
-        Mod.mTime = float.Parse(mDate[2][0]);
+        Mod.mTime = float.Parse(mDate[2][0], CultureInfo.InvariantCulture);
 
         Mod.Score = Int32.Parse(mDate[3][0]);
 

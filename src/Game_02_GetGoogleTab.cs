@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// Loads game 2 settings from the online table. A malformed cell throws, and then the start button
@@ -20,7 +21,7 @@ public class Game_02_GetGoogleTab : GetGoogleTab
     {
         yield return StartCoroutine(GetTable());
 
-        Mod.Speed = float.Parse(mDate[0][0]);
+        Mod.Speed = float.Parse(mDate[0][0], CultureInfo.InvariantCulture);
 
         Mod.MaxScore = Int32.Parse(mDate[1][0]);
 

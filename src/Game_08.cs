@@ -279,7 +279,8 @@ public class Game_08 : MonoBehaviour
         // Escape opens the exit menu; unlike Game_06 this menu does not pause time.
         if ( Input.GetKeyDown( KeyCode.Escape ) )
             UI.ExitMenu.SetActive( true );
-        if ( Input.GetKeyDown( KeyCode.C ) )
+        // C pays a key and ends the game at once: a shortcut for trying the game in the editor.
+        if ( Application.isEditor && Input.GetKeyDown( KeyCode.C ) )
         {
             if ( onPlayerGotKeys != null )
             {

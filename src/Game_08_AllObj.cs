@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 public class Game_08_AllObj : MonoBehaviour
 {
     public List<GameObject> Objs = new List<GameObject>();
@@ -61,10 +62,11 @@ public class Game_08_AllObj : MonoBehaviour
         {
             //製作格式為    Name_Pos_Rot
             GameObject g = Objs[i];
-            // Line format is name_position_rotation; values keep Unity's "(x, y, z)" text form.
+            // Line format is name_position_rotation; values keep Unity's "(x, y, z)" text form, with
+            // every digit that a float holds.
             Text += g.name;
-            Text += "_" + g.transform.position.ToString();
-            Text += "_" + g.transform.rotation;
+            Text += "_" + g.transform.position.ToString( "R" );
+            Text += "_" + g.transform.rotation.ToString( "R" );
             Text += "\n";
         }
         return Text;
@@ -103,12 +105,12 @@ public class Game_08_LoadObj
     public Quaternion Rotation;
     public static Vector3 LoadV3( string Text )
     {
-        // Reads the "(x, y, z)" text written by Vector3.ToString; float.Parse follows the current
-        // culture.
+        // Reads the "(x, y, z)" text written by Vector3.ToString, with a dot before the decimals
+        // whatever the device's locale.
         Text = Text.Replace( "(", string.Empty );
         Text = Text.Replace( ")", string.Empty );
         string[] sd = Text.Split( ',' );
-        Vector3 v3 = new Vector3( float.Parse( sd[0] ), float.Parse( sd[1] ), float.Parse( sd[2] ) );
+        Vector3 v3 = new Vector3( float.Parse( sd[0], CultureInfo.InvariantCulture ), float.Parse( sd[1], CultureInfo.InvariantCulture ), float.Parse( sd[2], CultureInfo.InvariantCulture ) );
         return v3;
     }
     public static Quaternion LoadQua( string Text )
@@ -116,7 +118,7 @@ public class Game_08_LoadObj
         Text = Text.Replace( "(", string.Empty );
         Text = Text.Replace( ")", string.Empty );
         string[] sd = Text.Split( ',' );
-        Quaternion v3 = new Quaternion( float.Parse( sd[0] ), float.Parse( sd[1] ), float.Parse( sd[2] ), float.Parse( sd[3] ) );
+        Quaternion v3 = new Quaternion( float.Parse( sd[0], CultureInfo.InvariantCulture ), float.Parse( sd[1], CultureInfo.InvariantCulture ), float.Parse( sd[2], CultureInfo.InvariantCulture ), float.Parse( sd[3], CultureInfo.InvariantCulture ) );
         return v3;
     }
 }

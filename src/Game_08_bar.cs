@@ -50,8 +50,9 @@ public class Game_08_bar : MonoBehaviour
 		Game_08_Sp.SpNames v = Dice.GetT();
 		print (v);
 		// All three reels are set to the rolled symbol, so the dice decide the jackpot; when the
-		// roll is "xxx" the reels keep their random stops.
-		if(v.ToString() != "xxx")
+		// roll is 4, the outcome that pays nothing (the last weight of Game_08_Mod.BarRandomNumber),
+		// the reels keep their random stops.
+		if(v.GetHashCode() != 4)
 		{
 			foreach(Game_08_bar_loop G in Loops)
 			{

@@ -116,6 +116,9 @@ public class Lobby : MonoBehaviour {
         else
         {
             Console.OutWarning("Oops! OnReceiveAddChestKeys status: " + status);
+            // A refused request is offered again, as after a lost connection.
+            usingConnectionAction = UploadEarnedKey;
+            OnConnectionKaboom();
         }
     }
 
@@ -167,6 +170,9 @@ public class Lobby : MonoBehaviour {
         else
         {
             Console.OutWarning("Oops! OnReceiveAddChestKeys status: " + status);
+            // A refused request is offered again, as after a lost connection.
+            usingConnectionAction = UpdateChestKeyDisplay;
+            OnConnectionKaboom();
         }
     }
 
@@ -199,6 +205,9 @@ public class Lobby : MonoBehaviour {
         else
         {
             Console.OutWarning("Oops! OnReceiveAddChestKeys status: " + status);
+            // A refused request is offered again, as after a lost connection.
+            usingConnectionAction = UpdateGameParam;
+            OnConnectionKaboom();
         }
     }
 

@@ -11,7 +11,7 @@ public class MouseCh : MonoBehaviour {
         P *= transform.lossyScale.x;
         Cursor.visible = false;
     }
-	void OnGUI()
+	void Update()
     {
         Sp.transform.position = Tcamera.ScreenToWorldPoint(Input.mousePosition) + P;
 

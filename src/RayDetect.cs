@@ -16,7 +16,7 @@ public class RayDetect : MonoBehaviour
         if (Hit.collider != null && Hit.collider.tag == ToTag)
         {
             Open = true;
-            Leng = Hit.fraction / transform.lossyScale.x;
+            Leng = Hit.distance / transform.lossyScale.x;
         } else
         {
             Open = false;

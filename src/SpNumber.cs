@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class SpNumber : MonoBehaviour
 {
@@ -23,7 +24,7 @@ public class SpNumber : MonoBehaviour
         {
             SpText(ImName);
         }
-        string _n = n.ToString();
+        string _n = n.ToString(CultureInfo.InvariantCulture);
         for (int i = 0; i < _n.Length; i++)
         {
             if (_n[i] == '.')

@@ -57,6 +57,7 @@ public class Sparrow : MonoBehaviour
         {
             Console.OutError(e.Message);
             Console.OutError("Oops! Decrypt failed for :" + encryptedContent);
+            return;
         }
 
         Console.Out("Got content decrypted.");

@@ -6,8 +6,8 @@ public class Game_03_CardAn : ChAn
 	public Game_03_Obj Obj;
 
 	/// <summary>
-	/// Spine Complete handlers are only ever added here, so every Open or Close leaves one more
-	/// handler on the state.
+	/// Each Ch starts its animation on a fresh state (ChAn re-initializes the SkeletonAnimation), so
+	/// a Complete handler added here hears only the animation started just before it.
 	/// </summary>
 	[ContextMenu("open")]
 	public void Open()

@@ -83,7 +83,7 @@ public class mDice<T> : MonoBehaviour
         // Size must not exceed the item count, since each pick removes one item.
         for (int i = 0; i < Size; i++)
         {
-            int[] Nob = LoadAllInt(AllInt2);
+            int[] Nob = AllInt2.ToArray();
             int mN = GetAInt(Nob);
             T thisT = AllT1[mN];
             Back[i] = thisT;

@@ -112,6 +112,8 @@ public class CoinPusherTests : HostTest
         Assert.Equal(new[] { "Coin(Clone)", "Ticket(Clone)" }, Spawned<Game_08_Obj>().Select(o => o.name));
         Assert.Empty(Spawned<Game_08_Key>());
         Host.Run(0.5f);
+        Input.Set(KeyCode.C, true);
+        Host.Step();
 
         FallOff(Spawned<Game_08_Key>().Single());
         Assert.False(game.coinSpwanButton.activeSelf);
@@ -207,6 +209,14 @@ public class CoinPusherTests : HostTest
         Assert.Equal(0, bar.ChestTime);
         Assert.Equal(0, bar.Dice.mAllInt[3]);
         Assert.Equal(2, jackpots);
+
+        int misses = 0;
+        bar.uJackpotEvent.AddListener(() => misses++);
+        bar.Dice.mAllInt = new[] { 0, 0, 0, 0, 1 };
+        bar.Open();
+        Host.Run(6.1f);
+        Assert.Equal(1, misses);
+        Assert.Equal(2, jackpots);
     }
 
     [Fact]
@@ -272,6 +282,7 @@ public class CoinPusherTests : HostTest
     [Fact]
     public void LeavingSavesTheLayoutAndContinueLaysItOutAgain()
     {
+        System.Globalization.CultureInfo.CurrentCulture = CommaDecimals();
         Play("Go_08");
         Game_08 game = Find<Game_08>();
         Game_08_Obj[] laid = Spawned<Game_08_Obj>();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -42,6 +43,15 @@ public abstract class HostTest : IDisposable
         n.N = Prefab("Digit");
         n.N.AddComponent<UISprite>();
         return n;
+    }
+
+    /// <summary>A locale that writes a comma before the decimals and a dot between thousands.</summary>
+    protected static CultureInfo CommaDecimals()
+    {
+        CultureInfo c = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        c.NumberFormat.NumberDecimalSeparator = ",";
+        c.NumberFormat.NumberGroupSeparator = ".";
+        return c;
     }
 
     /// <summary>The digits a number bar shows.</summary>

@@ -66,23 +66,25 @@ public class LobbyTests : HostTest
         finally { late.Stop(); }
     }
 
-    [Fact]
-    public void UnknownTokenBringsNoMenuAndKeepsEarnedKeys()
+    [Theory]
+    [InlineData(2)]
+    [InlineData(0)]
+    public void RefusedTokenShowsErrorAndRetryRepeatsTheRefusedStep(int earned)
     {
-        Boot("nobody", earned: 2);
-        Lobby lobby = null;
-        Host.RunUntil(() => (lobby = Find<Lobby>()) != null);
-        System.Action<Poster.Status> reply = Poster.onReceiveAddChestKeys;
-        Poster.Status status = Poster.Status.Success;
-        bool answered = false;
-        Poster.onReceiveAddChestKeys = s => { status = s; answered = true; reply(s); };
+        int keys = Server.Get("accounts[0].keys");
+        Boot("nobody", earned);
+        Lobby lobby = LobbyIn();
 
-        Assert.True(Host.RunUntil(() => answered));
-        Host.Run(0.5f);
-        Assert.Equal(Poster.Status.TokenExpired, status);
+        Assert.True(lobby.connectionErrorDialog.activeSelf);
         Assert.False(lobby.bodyAnimator.GetBool("BringIn"));
+        Assert.Equal(earned, Vault.EarnedKey());
+
+        Poster.SetAccessToken("player-one");
+        lobby.OnRetryConnectionButton();
+        Assert.True(Host.RunUntil(() => lobby.bodyAnimator.GetBool("BringIn")));
         Assert.False(lobby.connectionErrorDialog.activeSelf);
-        Assert.Equal(2, Vault.EarnedKey());
+        Assert.Equal(0, Vault.EarnedKey());
+        Assert.Equal(keys + earned, Server.Get("accounts[0].keys"));
     }
 
     [Fact]

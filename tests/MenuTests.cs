@@ -60,6 +60,7 @@ public class MenuTests : HostTest
     [InlineData("3", "45 250 20")]
     public void StartShowsOnceTheTableHasLoadedAndLoadsTheGame(string n, string values)
     {
+        CultureInfo.CurrentCulture = CommaDecimals();
         table = "Game_0" + n + ".csv";
         Host.Load("Mn_0" + n);
         GameObject start = Host.all.Single(g => g.name == "Start");

@@ -23,6 +23,7 @@ public class RulesTests : HostTest
 
         dice.mAllInt = new[] { 1, 1, 1, 1 };
         for (int i = 0; i < 50; i++) Assert.Equal(3, dice.RandomNotRepeatingInts(3).Distinct().Count());
+        for (int i = 0; i < 50; i++) Assert.Equal("a", dice.RandomNotRepeatingInts(1, new[] { "a", "b", "c" }, new[] { 1, 0, 0 })[0]);
         string[] items = { "x", "y", "y", "z", "w" };
         Assert.Equal(items.OrderBy(s => s), dice.Shuffle(items).OrderBy(s => s));
     }
@@ -96,6 +97,12 @@ public class RulesTests : HostTest
         Host.Run(5f);
         Assert.Equal(new float[] { 3, 2, 1, 0 }, ticks);
         Assert.Equal("0", Shown(countdown.NumberBar));
+        Time.timeScale = 0.5f;
+        countdown.MaxTime = 3;
+        countdown.GoD();
+        Host.Run(1.05f);
+        Assert.Equal(2, countdown.NowTime);
+        Time.timeScale = 1;
 
         TimeLoop loop = Make<TimeLoop>(false);
         loop.Delay = 1;
@@ -135,6 +142,7 @@ public class RulesTests : HostTest
         Assert.Equal("n_0n_0n_7", Shown(number));
         Assert.Equal(7, number.Number);
 
+        System.Globalization.CultureInfo.CurrentCulture = CommaDecimals();
         SpNumber sp = Object.Instantiate(SpNumberPrefab());
         sp.ImName = "plus";
         sp.PointName = "dot";
@@ -220,7 +228,7 @@ public class RulesTests : HostTest
         ray.f = ray.gameObject;
         ray.transform.localScale = new Vector3(2, 1, 1);
         Collider2D hit = wall;
-        Host.Raycast = (o, d) => new RaycastHit2D { collider = hit, fraction = 0.8f };
+        Host.Raycast = (o, d) => new RaycastHit2D { collider = hit, distance = 0.8f };
         Host.Step();
         Assert.False(ray.Open);
         hit = doll;

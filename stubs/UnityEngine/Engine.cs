@@ -49,6 +49,8 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate = -1;
+        /// <summary>The scripts run in the Android player, not the editor.</summary>
+        public static bool isEditor { get { return false; } }
         public static void LoadLevel(string name) { Host.RequestLoad(name); }
         public static void Quit() { Host.QuitRequested = true; }
     }
@@ -113,7 +115,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public float fraction;
+        public float distance;
     }
 
     public static class Physics2D

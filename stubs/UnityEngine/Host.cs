@@ -71,7 +71,6 @@ namespace UnityEngine
             foreach (Pending p in invokes.Where(Due).ToArray())
                 if (invokes.Remove(p) && p.mb) Call(p.mb, p.method);
             foreach (Func<bool> u in updaters.ToArray()) if (!u()) updaters.Remove(u);
-            foreach (MonoBehaviour mb in live) if (mb.started && Runs(mb)) Call(mb, "OnGUI");
             foreach (Pending p in destroys.Where(Due).ToArray()) { destroys.Remove(p); Kill(p.obj); }
             Input.EndFrame();
         }

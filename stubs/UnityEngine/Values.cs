@@ -39,7 +39,8 @@ namespace UnityEngine
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
+        public override string ToString() { return ToString("F1"); }
+        public string ToString(string format) { CultureInfo i = CultureInfo.InvariantCulture; return "(" + x.ToString(format, i) + ", " + y.ToString(format, i) + ", " + z.ToString(format, i) + ")"; }
     }
 
     public struct Quaternion
@@ -64,7 +65,8 @@ namespace UnityEngine
         }
         public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
+        public override string ToString() { return ToString("F1"); }
+        public string ToString(string format) { CultureInfo i = CultureInfo.InvariantCulture; return "(" + x.ToString(format, i) + ", " + y.ToString(format, i) + ", " + z.ToString(format, i) + ", " + w.ToString(format, i) + ")"; }
     }
 
     public struct Color
