@@ -104,10 +104,10 @@ public class Lobby : MonoBehaviour {
     {
         connectionErrorDialog.SetActive(false);
         isRetryingConnection = false;
-        usingConnectionAction = null;
 
         if (status == Poster.Status.Success)
         {
+            usingConnectionAction = null;
             // Earned keys are cleared only after the server confirms; after a failure they stay
             // and are sent again on retry.
             Vault.ConsumeEarnedKey();
@@ -116,8 +116,7 @@ public class Lobby : MonoBehaviour {
         else
         {
             Console.OutWarning("Oops! OnReceiveAddChestKeys status: " + status);
-            // A refused request is offered again, as after a lost connection.
-            usingConnectionAction = UploadEarnedKey;
+            // The refused request stays the retry action, as after a lost connection.
             OnConnectionKaboom();
         }
     }
@@ -149,10 +148,10 @@ public class Lobby : MonoBehaviour {
     {
         connectionErrorDialog.SetActive(false);
         isRetryingConnection = false;
-        usingConnectionAction = null;
 
         if (status == Poster.Status.Success)
         {
+            usingConnectionAction = null;
             chestNumText.text = chestCount.ToString();
             keyNumText.text = keyCount.ToString();
 
@@ -170,8 +169,7 @@ public class Lobby : MonoBehaviour {
         else
         {
             Console.OutWarning("Oops! OnReceiveAddChestKeys status: " + status);
-            // A refused request is offered again, as after a lost connection.
-            usingConnectionAction = UpdateChestKeyDisplay;
+            // The refused request stays the retry action, as after a lost connection.
             OnConnectionKaboom();
         }
     }
@@ -196,17 +194,16 @@ public class Lobby : MonoBehaviour {
     {
         connectionErrorDialog.SetActive(false);
         isRetryingConnection = false;
-        usingConnectionAction = null;
 
         if (status == Poster.Status.Success)
         {
+            usingConnectionAction = null;
             BringInMenu(param);
         }
         else
         {
             Console.OutWarning("Oops! OnReceiveAddChestKeys status: " + status);
-            // A refused request is offered again, as after a lost connection.
-            usingConnectionAction = UpdateGameParam;
+            // The refused request stays the retry action, as after a lost connection.
             OnConnectionKaboom();
         }
     }
