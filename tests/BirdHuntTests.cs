@@ -28,7 +28,7 @@ public class BirdHuntTests : HostTest
 
     internal static mDiceGameObject Birds(Game_05_Mod mod)
     {
-        Game_05_0bj bird = Prefab("Bird").AddComponent<Game_05_0bj>();
+        Game_05_Obj bird = Prefab("Bird").AddComponent<Game_05_Obj>();
         bird.Mod = mod;
         bird.FlyNumber = Prefab("FlyNumber");
         Game_05_FlyNumber fly = Obj<Game_05_FlyNumber>("Number", bird.FlyNumber.transform);
@@ -54,10 +54,10 @@ public class BirdHuntTests : HostTest
         return dice;
     }
 
-    static Game_05_0bj Bird()
+    static Game_05_Obj Bird()
     {
-        Game_05_0bj bird = null;
-        Assert.True(Host.RunUntil(() => (bird = All<Game_05_0bj>().FirstOrDefault(b => b.Coll.enabled)) != null));
+        Game_05_Obj bird = null;
+        Assert.True(Host.RunUntil(() => (bird = All<Game_05_Obj>().FirstOrDefault(b => b.Coll.enabled)) != null));
         Host.Step();
         return bird;
     }
@@ -80,13 +80,13 @@ public class BirdHuntTests : HostTest
         Play("Go_05");
         Game_05 game = Find<Game_05>();
         Host.Run(3f);
-        Game_05_0bj[] birds = All<Game_05_0bj>().ToArray();
+        Game_05_Obj[] birds = All<Game_05_Obj>().ToArray();
         Assert.InRange(birds.Length, 3, 4);
         Assert.All(birds, b => Assert.Equal(1300, System.Math.Abs(b.Tw.from.x)));
         Assert.All(birds, b => Assert.Equal(-b.Tw.from.x, b.Tw.to.x));
         Assert.All(birds, b => Assert.InRange(b.Tw.to.y, 0, 400));
 
-        Game_05_0bj bird = birds[0];
+        Game_05_Obj bird = birds[0];
         Tap(bird.Coll);
         Assert.Equal("dead", bird.An.An.AnimationName);
         Assert.False(bird.Tw.enabled);

@@ -95,7 +95,7 @@ public class MenuTests : HostTest
 
         Host.Load("Mn_05");
         Host.Run(2.5f);
-        Assert.Equal(3, All<Game_05_0bj>().Count());
+        Assert.Equal(3, All<Game_05_Obj>().Count());
         Host.Sounds.Clear();
         PressAndRelease("Go_05");
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using System.Collections;
 
-public class Game_05_0bj : MonoBehaviour
+public class Game_05_Obj : MonoBehaviour
 {
 	public Game_05_Mod Mod;
 	public GameObject FlyNumber;
