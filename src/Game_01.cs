@@ -142,7 +142,7 @@ public class Game_01 : MonoBehaviour
 
             float StarX =  UnityEngine.Random.Range(-500, 500);
 
-            GameObject mStar = Instantiate(Star) as GameObject;
+            GameObject mStar = Instantiate(Star);
 
             mStar.transform.parent = this.transform;
 

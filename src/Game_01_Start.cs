@@ -53,7 +53,7 @@ public class Game_01_Start : MonoBehaviour {
 
             // The score popup is parented to the game, so it outlives the star, which is destroyed
             // after 1 second.
-            GameObject mNumber = Instantiate(Number) as GameObject;
+            GameObject mNumber = Instantiate(Number);
 
             mNumber.transform.parent = Game_01.Me.transform;
 

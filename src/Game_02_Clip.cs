@@ -183,7 +183,7 @@ public class Game_02_Clip : MonoBehaviour {
 
                 Game_02.Me.GetADoll(NowObj.gameObject);
 
-                GameObject mNumber = Instantiate(NumberObj) as GameObject;
+                GameObject mNumber = Instantiate(NumberObj);
 
                 mNumber.transform.parent = this.transform.parent;
 

@@ -122,7 +122,7 @@ public class Game_02_Criterium : Criterium
         {
             dollHasDropOut = false;
 
-            Obj = Instantiate(PObj) as GameObject;
+            Obj = Instantiate(PObj);
             Obj.transform.parent = this.gameObject.transform;
             _obj = Obj.GetComponent<Game_02_obj>();
             

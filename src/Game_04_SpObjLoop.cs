@@ -22,6 +22,6 @@ public class Game_04_SpObjLoop : TimeLoop
 		};
 		// Leaves one second free at the end; 60 items in 15 seconds means one every 14/60, about
 		// 0.23 seconds.
-		Time = (float)(Game_04.Me.Mod.Time-1) / (float)Game_04.Me.Mod.AmountObj;
+		Time = (float)(Game_04.Me.Mod.Time-1) / Game_04.Me.Mod.AmountObj;
 	}
 }

@@ -44,11 +44,11 @@ public class Game_08_AllObj : MonoBehaviour
         {
             GameObject obj;
             if ( Date[i].Name == "Coin(Clone)" )
-                obj = GameObject.Instantiate( ObjSpecies[0] ) as GameObject;
+                obj = GameObject.Instantiate( ObjSpecies[0] );
             else if ( Date[i].Name == "Star(Clone)" )
-                obj = GameObject.Instantiate( ObjSpecies[1] ) as GameObject;
+                obj = GameObject.Instantiate( ObjSpecies[1] );
             else if ( Date[i].Name == "Ticket(Clone)" )
-                obj = GameObject.Instantiate( ObjSpecies[2] ) as GameObject;
+                obj = GameObject.Instantiate( ObjSpecies[2] );
             else
                 return;
             obj.transform.position = Date[i].Position;

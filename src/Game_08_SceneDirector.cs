@@ -15,8 +15,8 @@ public class Game_08_SceneDirector : SceneDirector
     {
         m_master = master;
 
-        game08.onEndGame = new Action(OnEndGame);
-        game08.onPlayerGotKeys = new Action<int>(OnPlayerGotKeys);
+        game08.onEndGame = OnEndGame;
+        game08.onPlayerGotKeys = OnPlayerGotKeys;
         // The game runs without a token when the Poster has no access token.
         game08.Initialize( ! Poster.HasAccessToken() ); // Token-less 模式
 

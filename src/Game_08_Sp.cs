@@ -17,7 +17,7 @@ public class Game_08_Sp : MonoBehaviour
 	}
     public void SpObj()
     {
-        GameObject GO = (GameObject)Instantiate(NowSpObj);
+        GameObject GO = Instantiate(NowSpObj);
         GO.transform.parent = SpTransform.parent;
         GO.transform.localPosition = SpTransform.localPosition;
         // The extra downward push makes the new object fall at once.

@@ -15,7 +15,7 @@ public static class MyCalculate
     /// </summary>
     public static GameObject SpObj(GameObject Obj, Transform Parent, Vector3 LocalPosition)
     {
-        GameObject go = Object.Instantiate(Obj) as GameObject;
+        GameObject go = Object.Instantiate(Obj);
         go.transform.parent = Parent;
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = LocalPosition;
