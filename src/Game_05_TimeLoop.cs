@@ -7,10 +7,7 @@ public class Game_05_TimeLoop : TimeLoop
         StartCoroutine( StartDel() );
     }
 
-    /// <summary>
-    /// Hides the base Event with new, so it runs only when called through this type.
-    /// </summary>
-    public new void Event()
+    public void Event()
     {
         // Once n reaches GameTime the coroutines stop, but the final update below still runs.
         if ( n >= Game_05.Me.Mod.GameTime )

@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class Game_08_Array : UI_Array
 {
-    static VoidBoolDel du;
     void Start()
     {
         // Opening entry 1 pauses time; clicking element 0 resumes and hides every entry.

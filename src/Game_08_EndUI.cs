@@ -6,8 +6,6 @@ public class Game_08_EndUI : MonoBehaviour
     public UIEventListener[] Butts;
     public GameObject PrizeObj;
     public GameObject Prize;
-    static UIEventListener.VoidDelegate dx;
-    static UIEventListener.VoidDelegate dy;
     void Start()
     {
         // Both buttons resume time before loading Mn_08, since a dialog may have paused it.
