@@ -16,12 +16,11 @@ public class Game_01_Start : MonoBehaviour {
 	public AudioClip EatSo;
     
 	void Start () {
-        // The integer Range excludes 3, which matches the three names in ImTexts.
-        GetComponent<UISprite>().spriteName = ImTexts[UnityEngine.Random.Range(0, 3)];
+        // The integer Range excludes its upper bound, so any name in ImTexts can be picked.
+        GetComponent<UISprite>().spriteName = ImTexts[UnityEngine.Random.Range(0, ImTexts.Length)];
 
-        float a = Game_01.Me.Mod.Speed;
         // Speed is scaled into gravity. For example, the default 0.1 gives 409.6.
-        rb2d.gravityScale = a * 2048 * 2;
+        rb2d.gravityScale = Game_01.Me.Mod.Speed * 2048 * 2;
         // Missed stars are cleaned up after 5 seconds.
         Destroy(gameObject, 5);
         float StarS = UnityEngine.Random.Range(0f, 2f);

@@ -266,10 +266,10 @@ public class Game_08 : MonoBehaviour
 
     System.Collections.IEnumerator SpStartChest()
     {
-        Game_08_Sp.SpNames[] zz = UI.StartChestDice.RandomNotRepeatingInts( Game_08_Mn.StartChests );
+        Game_08_Sp.SpNames[] chests = UI.StartChestDice.RandomNotRepeatingInts( Game_08_Mn.StartChests );
         for ( int i = 0; i < Game_08_Mn.StartChests; i++ )
         {
-            SpObj( zz[i] );
+            SpObj( chests[i] );
             yield return new WaitForSeconds( 0.2f );
         }
     }
@@ -328,8 +328,7 @@ public class Game_08 : MonoBehaviour
     }
     public void SpObj_Coins()
     {
-        int Num = Mod.BarCoin;
-        for ( int i = 0; i < Num; i++ )
+        for ( int i = 0; i < Mod.BarCoin; i++ )
         {
             SpObj( Game_08_Sp.SpNames.Coin );
         }

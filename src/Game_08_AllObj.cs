@@ -118,7 +118,7 @@ public class Game_08_LoadObj
         Text = Text.Replace( "(", string.Empty );
         Text = Text.Replace( ")", string.Empty );
         string[] sd = Text.Split( ',' );
-        Quaternion v3 = new Quaternion( float.Parse( sd[0], CultureInfo.InvariantCulture ), float.Parse( sd[1], CultureInfo.InvariantCulture ), float.Parse( sd[2], CultureInfo.InvariantCulture ), float.Parse( sd[3], CultureInfo.InvariantCulture ) );
-        return v3;
+        Quaternion qua = new Quaternion( float.Parse( sd[0], CultureInfo.InvariantCulture ), float.Parse( sd[1], CultureInfo.InvariantCulture ), float.Parse( sd[2], CultureInfo.InvariantCulture ), float.Parse( sd[3], CultureInfo.InvariantCulture ) );
+        return qua;
     }
 }

@@ -29,8 +29,7 @@ public class GetNumberIm : MonoBehaviour
             AllN = new List<GameObject>();
         }
 
-        string Text = n.ToString();
-        Text = MyCalculate.IntString(n, Length);
+        string Text = MyCalculate.IntString(n, Length);
         while (true)
         {
             if (Text.Length < AllN.Count)

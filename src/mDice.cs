@@ -44,12 +44,12 @@ public class mDice<T> : MonoBehaviour
     /// </summary>
     public int GetAInt(int[] Ns)
     {
-        int xx = 0;
+        int total = 0;
         foreach (var i in Ns)
         {
-            xx += i;
+            total += i;
         }
-        int RandomInt = UnityEngine.Random.Range(0, xx);
+        int RandomInt = UnityEngine.Random.Range(0, total);
         for (int i = 0; i < Ns.Length; i++)
         {
             if (RandomInt < Ns[i])
@@ -83,10 +83,8 @@ public class mDice<T> : MonoBehaviour
         // Size must not exceed the item count, since each pick removes one item.
         for (int i = 0; i < Size; i++)
         {
-            int[] Nob = AllInt2.ToArray();
-            int mN = GetAInt(Nob);
-            T thisT = AllT1[mN];
-            Back[i] = thisT;
+            int mN = GetAInt(AllInt2.ToArray());
+            Back[i] = AllT1[mN];
             // Item and weight are removed together so their indices stay aligned.
             AllT1.RemoveAt(mN);
             AllInt2.RemoveAt(mN);
